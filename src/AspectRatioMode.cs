@@ -1,0 +1,8 @@
+public enum AspectRatioMode
+{
+    _4_3,
+    _5_4,
+    _16_10,
+    _16_9,
+    Custom
+}
