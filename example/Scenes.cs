@@ -31,7 +31,6 @@ public static class Scenes
     public static GameObject Catcher;
     public static GameObject Zone;
     public static AudioSource Music;
-    public static GameObject Boat;
     public static Collider BoatCollider;
 
     public static void Register()
@@ -100,12 +99,12 @@ public static class Scenes
         Zone.AddComponent<Collider>();
         Music = Zone.AddComponent<AudioSource>();
         Music.volume = 0.8f;
-        Boat = new GameObject("Bote");
+        GameObject boat = new GameObject("Bote");
         BoatCollider = new GameObject("Casco").AddComponent<Collider>();
-        BoatCollider.transform.SetParent(Boat.transform);
+        BoatCollider.transform.SetParent(boat.transform);
         ZoneMusicTrigger trigger = Zone.AddComponent<ZoneMusicTrigger>();
         trigger.musicSource = Music;
-        trigger.boatObject = Boat;
+        trigger.boatObject = boat;
     }
 
     private static TextMeshProUGUI Text(string name, Transform parent)
