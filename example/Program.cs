@@ -39,10 +39,10 @@ public static class Program
         Scenes.CreditsButton.onClick.Invoke();
         Scenes.Frames(30);
         Console.WriteLine($"   opened: container x {Scenes.Container.anchoredPosition.x}, catcher shown {Scenes.Catcher.activeSelf}, text '{Scenes.CreditsText.text.Split('\n')[1].Trim()}'");
-        Scenes.Credits.OnPointerDown(new PointerEventData { pointerPress = Scenes.CreditsText.gameObject });
+        Scenes.Credits.OnPointerDown(new PointerEventData { pointerCurrentRaycast = new RaycastResult { gameObject = Scenes.CreditsText.gameObject } });
         Scenes.Frames(30);
         Console.WriteLine($"   press inside the panel: open {Scenes.Credits.IsOpen()}, container x {Scenes.Container.anchoredPosition.x}");
-        Scenes.Credits.OnPointerDown(new PointerEventData { pointerPress = Scenes.Catcher });
+        Scenes.Credits.OnPointerDown(new PointerEventData { pointerCurrentRaycast = new RaycastResult { gameObject = Scenes.Catcher } });
         Scenes.Frames(30);
         Console.WriteLine($"   press outside: open {Scenes.Credits.IsOpen()}, container x {Scenes.Container.anchoredPosition.x}, catcher shown {Scenes.Catcher.activeSelf}");
 

@@ -41,7 +41,7 @@ public class ButtonGlowHover : MonoBehaviour, IPointerEnterHandler, IPointerExit
         }
         else
         {
-            materialInstance = new Material(textMesh.fontMaterial);
+            materialInstance = new Material(textMesh.fontSharedMaterial);
         }
         
         textMesh.fontMaterial = materialInstance;
@@ -95,6 +95,15 @@ public class ButtonGlowHover : MonoBehaviour, IPointerEnterHandler, IPointerExit
         if (materialInstance != null)
         {
             materialInstance.SetFloat("_GlowPower", 0f);
+        }
+    }
+
+    void OnDestroy()
+    {
+        // La copia del material se libera junto con el texto
+        if (materialInstance != null)
+        {
+            Destroy(materialInstance);
         }
     }
 }

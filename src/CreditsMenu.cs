@@ -138,7 +138,7 @@ public class CreditsMenu : MonoBehaviour, IPointerDownHandler
 
         if (creditsButton != null)
         {
-            GameObject clickedObject = eventData.pointerPress?.gameObject;
+            GameObject clickedObject = eventData.pointerCurrentRaycast.gameObject;
 
             if (clickedObject != null)
             {

@@ -221,7 +221,7 @@ public class JobTests
 
     private static void Press(GameObject target)
     {
-        Scenes.Credits.OnPointerDown(new PointerEventData { pointerPress = target });
+        Scenes.Credits.OnPointerDown(new PointerEventData { pointerCurrentRaycast = new RaycastResult { gameObject = target } });
     }
 
     private static void AssertRect(float x, float y, float width, float height)

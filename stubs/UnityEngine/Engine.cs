@@ -37,9 +37,8 @@ namespace UnityEngine
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
-    public class Material
+    public class Material : Object
     {
-        public string name;
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public Material(string name)

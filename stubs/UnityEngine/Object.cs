@@ -25,12 +25,16 @@ namespace UnityEngine
 
         public override int GetHashCode() => base.GetHashCode();
 
-        // Destroys a game object with its children; the scripts destroy no single component.
+        // Destroys an asset, or a game object with its children after their OnDestroy; the scripts
+        // destroy no single component.
         public static void Destroy(Object obj)
         {
-            Transform target = ((GameObject)obj).transform;
-            foreach (GameObject go in GameObject.live.Where(g => g.transform.IsChildOf(target)).ToList())
+            obj.destroyed = true;
+            if (!(obj is GameObject target))
+                return;
+            foreach (GameObject go in GameObject.live.Where(g => g.transform.IsChildOf(target.transform)).ToList())
             {
+                go.components.OfType<MonoBehaviour>().ToList().ForEach(b => b.Send("OnDestroy"));
                 go.destroyed = true;
                 go.components.ForEach(c => c.destroyed = true);
                 GameObject.live.Remove(go);

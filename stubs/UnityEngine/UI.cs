@@ -29,9 +29,15 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+    }
+
+    // As in Unity, a press's target is known from the raycast while the pointer down handlers run.
     public class PointerEventData
     {
-        public GameObject pointerPress;
+        public RaycastResult pointerCurrentRaycast;
     }
 
     public interface IPointerEnterHandler
@@ -92,6 +98,12 @@ namespace TMPro
     public class TextMeshProUGUI : UnityEngine.Component
     {
         public string text;
-        public UnityEngine.Material fontMaterial = new UnityEngine.Material("Font Material");
+        public UnityEngine.Material fontSharedMaterial = new UnityEngine.Material("Font Material");
+
+        public UnityEngine.Material fontMaterial
+        {
+            get => fontSharedMaterial;
+            set => fontSharedMaterial = value;
+        }
     }
 }
