@@ -62,7 +62,7 @@ public class ForceAspectRatio : MonoBehaviour
         }
         
         float targetAspect = GetAspectValue(aspectMode);
-        float screenAspect = (float)Screen.width / (float)Screen.height;
+        float screenAspect = (float)Screen.width / Screen.height;
         // A value below 1 means the screen is narrower than the target. For example, a 4:3 screen
         // (1.333) with a 16:9 target gives 0.75, so the height is 0.75 and y is 0.125, leaving
         // bars at top and bottom.
